@@ -41,7 +41,7 @@ namespace RenvoFen.Setting
 
         public void Write(T item)
         {
-            using (StreamWriter writer = new StreamWriter(path))
+            using (StreamWriter writer = new StreamWriter(path, false, enc))
             {
                 xs.Serialize(writer, item);
             }

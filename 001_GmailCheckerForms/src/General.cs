@@ -1,0 +1,10 @@
+namespace GmailChecker
+{
+    public static class General
+    {
+        /// <summary>
+        /// ソフトウェア名 (メッセージボックスのタイトル)
+        /// </summary>
+        public const string SoftwareName = "GmailChecker";
+    }
+}
