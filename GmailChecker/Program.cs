@@ -9,7 +9,7 @@ namespace GmailChecker
     internal static class Program
     {
         /// <summary>
-        /// 使い方: GmailCheckerForms.exe スレッドのURL [アカウント番号]
+        /// 使い方: GmailChecker.exe スレッドのURL [アカウント番号]
         /// </summary>
         [STAThread]
         private static void Main(string[] args)
@@ -28,7 +28,7 @@ namespace GmailChecker
 
             if (args.Length == 0)
             {
-                MessageBox.Show("使い方: GmailCheckerForms.exe スレッドのURL [アカウント番号]", General.SoftwareName,
+                MessageBox.Show("使い方: GmailChecker.exe スレッドのURL [アカウント番号]", General.SoftwareName,
                     MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
