@@ -9,7 +9,7 @@ namespace GmailChecker.Forms
         private string viewThreadUrl;
         private Size windowSize;
         private string navigateUrl;
-        private bool dCheck;
+        private bool skipNextNavigating;
         private Settings.Setting set;
 
         private int accountNo;
@@ -82,8 +82,7 @@ namespace GmailChecker.Forms
 
         public void BrowserLocation(string url)
         {
-            var dUrl = new Uri(url);
-            this.webBrowser1.Navigate(dUrl);
+            this.webBrowser1.Navigate(new Uri(url));
         }
         #endregion
 
@@ -113,9 +112,9 @@ namespace GmailChecker.Forms
             else if (e.Url.GetLeftPart(UriPartial.Path).StartsWith(string.Format("{0}/ServiceLogin", this.set.accounts[this.accountNo].getatomurl.Remove(
                 this.set.accounts[this.accountNo].getatomurl.IndexOf("/feed/atom")).Replace("https://mail", "https://www")), StringComparison.Ordinal))
             {
-                var socialLogin = this.set.accounts[this.accountNo].accountname.Split('@');
+                var accountNameParts = this.set.accounts[this.accountNo].accountname.Split('@');
 
-                this.webBrowser1.Document.All.GetElementsByName("Email")[0].InnerText = socialLogin[0];
+                this.webBrowser1.Document.All.GetElementsByName("Email")[0].InnerText = accountNameParts[0];
                 this.webBrowser1.Document.All.GetElementsByName("Passwd")[0].InnerText = GmailChecker.Libraries.Password.Decrypt(
                     this.set.accounts[this.accountNo].password,
                     this.set.accounts[this.accountNo].accountname);
@@ -158,7 +157,7 @@ namespace GmailChecker.Forms
         {
             e.Cancel = true;
 
-            if (!this.dCheck)
+            if (!this.skipNextNavigating)
             {
                 this.navigateUrl = e.Url.OriginalString;
                 if (this.set.browser.usedefault)
@@ -185,11 +184,11 @@ namespace GmailChecker.Forms
                             MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                 }
-                this.dCheck = true;
+                this.skipNextNavigating = true;
             }
             else
             {
-                this.dCheck = false;
+                this.skipNextNavigating = false;
             }
         }
         #endregion
